@@ -97,6 +97,7 @@ public class CameraShake : MonoBehaviour
         // Both shakes can run in the same frame, and whichever ends first resets the position
         // under the other.
         ShakeMe();
-        OutOfContextShake();
+        if (EnableOutOfContextShake)
+            OutOfContextShake();
     }
 }

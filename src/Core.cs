@@ -192,6 +192,7 @@ public class Core : MonoBehaviour
 
         if (DestroyedModules == 3)
         {
+            RoomController.RoomAvailable = false;
             GameManager.DestroyCore(this);
             expInst.SetActive(true);
             expInst.transform.position = this.transform.position;

@@ -71,6 +71,7 @@ public class PlayerController : MonoBehaviour
                     if (Mathf.Sign(v) > 0 || (Mathf.Sign(v) < 0 && !grounded))
                     {
                         transform.position += new Vector3(0, v * ClimbingSpeed * Time.deltaTime);
+                        grounded = false;
                     }
                     return;
                 }
@@ -124,6 +125,7 @@ public class PlayerController : MonoBehaviour
             {
             pac.PlayAudioFromList(pac.JumpClips, 1.2f);
                 UnstoppableJump = true;
+                grounded = false;
 
                 ///// jump direction calculation (also in the case she is facing right or left)
                 Vector2 jumpDirection = new Vector2(Mathf.Cos(JumpAngleRad), Mathf.Sin(JumpAngleRad)) * JumpForce;

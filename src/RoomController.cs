@@ -56,7 +56,6 @@ public class RoomController : MonoBehaviour
                     Tools[i].GetComponent<Tool>().SetRespawing();                  
                 }
             }
-            GameManager.DestroyRoom();
             BoxRoomCollider2D.isTrigger = false;
         }
     }
