@@ -8,28 +8,29 @@ public class RuleTests
     [Fact]
     public void RepairStartsOnlyWithTheMatchingToolAndNotWhileInAMinigame()
     {
-        Play.Load(2);
-        Module module = Play.Gm.BreakingCores[0].BreakingModules[0];
-        Play.WalkTo(module.Core.transform.position.x);
-        Play.Tap("Square1");
-        Assert.DoesNotContain("MiniGame", Engine.View());
-
-        Play.Load(2);
-        module = Play.Gm.BreakingCores[0].BreakingModules[0];
-        Play.WalkTo(GameObject.Find(new[] { "Hammer", "Spanner", "Screwdriver" }[((int)module.type + 1) % 3]).transform.position.x);
-        Play.Tap("Shoot1");
-        Play.WalkTo(module.Core.transform.position.x);
-        Play.Tap("Square1");
-        Assert.DoesNotContain("MiniGame", Engine.View());
-        Assert.False(Play.Controller.isInMinigame);
+        // The matching tool thrown away on the way, then a wrong tool (a centred stick throws nothing).
+        foreach (int wrong in new[] { 0, 1 })
+        {
+            Play.Load(2);
+            Module module = Play.Gm.BreakingCores[0].BreakingModules[0];
+            Play.WalkTo(GameObject.Find(new[] { "Hammer", "Spanner", "Screwdriver" }[((int)module.type + wrong) % 3]).transform.position.x);
+            Play.Tap("Shoot1");
+            Input.SetAxis("HRight1", wrong - 1);
+            Play.Tap("Aim1");
+            Input.SetAxis("HRight1", 0);
+            Play.WalkTo(module.Core.transform.position.x);
+            Play.Tap("Square1");
+            Assert.DoesNotContain("MiniGame", Engine.View());
+            Assert.False(Play.Controller.isInMinigame);
+        }
 
         // Square held on during a minigame must not start it again: it still times out.
         Play.Load(2);
-        module = Play.Repair(ModuleType.Spanner);
+        Module repaired = Play.Repair(ModuleType.Spanner);
         Input.SetButton("Square1", true);
         Play.Frames(5 * 60);
         Input.SetButton("Square1", false);
-        Play.AssertFailed(module, module.Core.RoomController.MiniGames[1]);
+        Play.AssertFailed(repaired, repaired.Core.RoomController.MiniGames[1]);
     }
 
     [Fact]
