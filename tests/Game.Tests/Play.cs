@@ -15,6 +15,9 @@ static class Play
     static readonly string[] Axes = { "Horizontal1", "Vertical1", "HRight1", "VRight1", "ArrowH1", "ArrowV1" };
     public static StringWriter Output;
 
+    /// <summary>The tools' names, in the order of their types.</summary>
+    public static readonly string[] Tools = { "Hammer", "Spanner", "Screwdriver" };
+
     public static GameMgr Gm => Get<GameMgr>("GameMgr");
     public static Transform Player1 => GameObject.Find("Player1").transform;
     public static PlayerController Controller => Get<PlayerController>("Player1");
@@ -77,7 +80,7 @@ static class Play
     {
         Module module = null;
         Until(() => (module = Gm.BreakingCores.SelectMany(c => c.BreakingModules).FirstOrDefault(m => m.type == type)) != null);
-        WalkTo(GameObject.Find(new[] { "Hammer", "Spanner", "Screwdriver" }[(int)type]).transform.position.x);
+        WalkTo(GameObject.Find(Tools[(int)type]).transform.position.x);
         Tap("Shoot1");
         WalkTo(module.Core.transform.position.x);
         Tap("Square1");

@@ -13,7 +13,7 @@ public class RuleTests
         {
             Play.Load(2);
             Module module = Play.Gm.BreakingCores[0].BreakingModules[0];
-            Play.WalkTo(GameObject.Find(new[] { "Hammer", "Spanner", "Screwdriver" }[((int)module.type + wrong) % 3]).transform.position.x);
+            Play.WalkTo(GameObject.Find(Play.Tools[((int)module.type + wrong) % 3]).transform.position.x);
             Play.Tap("Shoot1");
             Input.SetAxis("HRight1", wrong - 1);
             Play.Tap("Aim1");
