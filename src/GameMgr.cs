@@ -94,8 +94,6 @@ public class GameMgr : MonoBehaviour
 
                     if (thirdBreakingTime <= 0)
                     {
-                        // Can be called with Cores empty, which would make Break index an empty
-                        // list.
                         BreakCore();
                         thirdBreakingTime = ThirdBreakingTimeDefault;
                     }
@@ -146,6 +144,8 @@ public class GameMgr : MonoBehaviour
     /// </summary>
     void BreakCore()
     {
+        if (Cores.Count == 0)
+            return;
         int breakingCoreIndex = Random.Range(0, Cores.Count);
         Cores[breakingCoreIndex].Break();
         BreakingCores.Add(Cores[breakingCoreIndex]);

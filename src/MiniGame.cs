@@ -24,8 +24,7 @@ public class MiniGame : MonoBehaviour
     {
         //Decrementa il timer del minigame e controlla se sia scaduto o no.
         minigameDurationCount -= Time.deltaTime;
-        // Subclasses call this first and keep running the rest of their Update that frame even
-        // after a timeout.
+        // Subclasses call this first and stop there after a timeout.
         if (minigameDurationCount <= 0)
         {
             gameObject.SetActive(false);

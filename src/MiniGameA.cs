@@ -25,15 +25,16 @@ public class MiniGameA : MiniGame
         Waiting = true;
         InputToPress = "";
         ButtonPressions = 0;
-        // The integer Random.Range excludes the maximum, so MaxTimes itself is never chosen and
-        // equal bounds give MinTimes.
-        timesToPress = UnityEngine.Random.Range(MinTimes, MaxTimes);
+        // The integer Random.Range excludes its upper bound, hence MaxTimes + 1.
+        timesToPress = UnityEngine.Random.Range(MinTimes, MaxTimes + 1);
         TextMesh.text = "X" + (timesToPress).ToString();
     }
 
     public override void Update()
     {
         base.Update();
+        if (minigameDurationCount <= 0)
+            return;
 
         // Picks a new button only at the start; Waiting is never set back to true, so one button
         // is used for all presses.

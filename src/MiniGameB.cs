@@ -41,6 +41,8 @@ public class MiniGameB : MiniGame
     public override void Update()
     {
         base.Update();
+        if (minigameDurationCount <= 0)
+            return;
 
         switch (direction)
         {

@@ -62,6 +62,8 @@ public class MiniGameC : MiniGame
     public override void Update()
     {
         base.Update();
+        if (minigameDurationCount <= 0)
+            return;
 
         // currButton can only pass the end after this frame's advance, which is caught below
         // before the next read.
@@ -85,7 +87,7 @@ public class MiniGameC : MiniGame
                 string arrow = j == 0 ? "ArrowH" : "ArrowV";
                 arrow += (int)module.Core.Player.Player + 1;
 
-                if (Input.GetAxis(arrow) > 0 || Input.GetAxis(arrow) < 0 )
+                if (Input.GetAxis(arrow) > .9f || Input.GetAxis(arrow) < -.9f)
                 {
                     module.MinigameResult(false);
                     gameObject.SetActive(false);

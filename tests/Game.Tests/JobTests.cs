@@ -89,7 +89,8 @@ public class JobTests
     [Fact]
     public void Job05_LeftModulesAreDestroyedThenCoresSlowingTheVoyageUntilTheThirdRoomIsLost()
     {
-        Play.Load(2);
+        // With this seed both cores left are breaking when the third break is due.
+        Play.Load(2, 0);
         Assert.Contains("Distrutto Modulo", Play.Frames(15 * 60 + 10));
         Assert.True(Play.Shown("DestroyedModuleIcon"));
         Play.Until(() => Play.Gm.DestroyedCores == 1);
@@ -103,6 +104,7 @@ public class JobTests
         Assert.Contains("2cores", Play.Line("AlarmBB"));
         Play.Until(() => Play.Shown("LosePanel"));
         Assert.Equal(3, Play.Gm.DestroyedCores);
+        Assert.DoesNotContain("[exception]", Play.Output.ToString());
     }
 
     [Fact]

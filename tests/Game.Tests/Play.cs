@@ -96,14 +96,16 @@ static class Play
         Input.SetAxis("Horizontal1", 0);
     }
 
-    /// <summary>Moves the arrow stick as the sprite shows, or the opposite way, and back.</summary>
+    /// <summary>Moves the arrow stick as the sprite shows, or the opposite way, and back, easing in and out as a key does.</summary>
     public static void Arrow(string sprite, bool opposite)
     {
         string axis = sprite == "ArrowUp" || sprite == "ArrowDown" ? "ArrowV1" : "ArrowH1";
-        Input.SetAxis(axis, (sprite == "ArrowUp" || sprite == "ArrowLeft") != opposite ? -1 : 1);
-        Frames(1);
-        Input.SetAxis(axis, 0);
-        Frames(1);
+        int sign = (sprite == "ArrowUp" || sprite == "ArrowLeft") != opposite ? -1 : 1;
+        foreach (float value in new[] { .5f, 1, .05f, 0 })
+        {
+            Input.SetAxis(axis, sign * value);
+            Frames(1);
+        }
     }
 
     public static void AssertRepaired(Module module, MiniGame game)
