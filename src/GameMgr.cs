@@ -48,8 +48,8 @@ public class GameMgr : MonoBehaviour
         breakingTime = BreakingTimeDefault;
         DestroyedCores = 0;
 
-        // Spawns one tool per ToolType value 0 to 2, so the enum must hold at least three values.
-        for (int i = 0; i < 3; i++)
+        // Spawns one tool per ToolType before Last.
+        for (int i = 0; i < (int)ToolType.Last; i++)
             Instantiate(ToolPrefab).GetComponent<Tool>().Init(this, (ToolType)i);
 
         CurrentSubmarineSpeed = StartingSubmarineSpeed;
