@@ -16,8 +16,7 @@ public class AmbientSounds : MonoBehaviour
     {
         // The first clip plays after one random delay too, not at startup; Random.Range with
         // floats is inclusive of both ends.
-        float newTimer = Random.Range(minRandomTime, maxRandomTime);
-        timer = newTimer;
+        timer = Random.Range(minRandomTime, maxRandomTime);
 
         audioSource = transform.GetComponent<AudioSource>();
     }
@@ -29,8 +28,7 @@ public class AmbientSounds : MonoBehaviour
         if (timer <= 0)
         {
             PlayAudioFromList(ambientClips);
-            float newTimer = Random.Range(minRandomTime, maxRandomTime);
-            timer = newTimer;
+            timer = Random.Range(minRandomTime, maxRandomTime);
         }
     }
     /// <summary>

@@ -115,8 +115,7 @@ public class ThrowScript : MonoBehaviour
             if (Input.GetButtonUp("Aim" + ((int)player + 1)) && Dir != Vector2.zero)
             {
                 pac.PlayAudioFromList(pac.ThrowClips, 1.2f);
-                Vector2 ToShootDir = Dir;
-                ShootOBJ(ToShootDir);
+                ShootOBJ(Dir);
             }       
         }else{
             DirectionalArrow.SetActive(false);
