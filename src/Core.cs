@@ -140,17 +140,17 @@ public class Core : MonoBehaviour
 
         ModuleType moduleType = Modules[moduleIndex].type;
         AudioClip breakSound = null;
-        float minigameVolume = 0.85f;
+        float alarmVolume = 0.85f;
 
         switch (moduleType)
         {
             case ModuleType.Hammer: breakSound = SteamAlarm; break;
             case ModuleType.ScrewDriver: breakSound = FireAlarm; break;
             // Any type other than Hammer or ScrewDriver uses the water alarm.
-            default: breakSound = WaterAlarm; minigameVolume = 0.8f; break;
+            default: breakSound = WaterAlarm; alarmVolume = 0.8f; break;
         }
 
-        PlaySpecificSound(breakSound, minigameVolume);
+        PlaySpecificSound(breakSound, alarmVolume);
 
         // The module moves lists only after Break and the sound, so the index stays valid until
         // Remove.
