@@ -4,13 +4,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job of the game, numbered as in the list of jobs.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does.</summary>
+public class GameTests
 {
     static IEnumerable<Core> Cores => GameObject.FindGameObjectsWithTag("Core").Select(c => c.GetComponent<Core>());
 
     [Fact]
-    public void Job01_MenusLeadThroughTheGuideToTheSubmarineAndBack()
+    public void MenusLeadThroughTheGuideToTheSubmarineAndBack()
     {
         Play.Load(0);
         GameObject.Find("MainMenuPannel").SetActive(false);
@@ -38,7 +38,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_EscapePausesTheVoyageAndEveryTimerUntilResumed()
+    public void EscapePausesTheVoyageAndEveryTimerUntilResumed()
     {
         Play.Load(2);
         Play.Tap("Escape");
@@ -56,7 +56,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_TheVoyageProgressesWithSpeedAndIsWonAtTheEnd()
+    public void TheVoyageProgressesWithSpeedAndIsWonAtTheEnd()
     {
         Play.Load(2);
         Transform bar = GameObject.Find("ProgressBar").transform;
@@ -71,7 +71,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_TwoCoresBreakAtOnceAndAThirdAfterItsTimeWithTheAlarmOfItsType()
+    public void TwoCoresBreakAtOnceAndAThirdAfterItsTimeWithTheAlarmOfItsType()
     {
         Play.Load(2);
         Play.Frames(1);
@@ -87,7 +87,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_LeftModulesAreDestroyedThenCoresSlowingTheVoyageUntilTheThirdRoomIsLost()
+    public void LeftModulesAreDestroyedThenCoresSlowingTheVoyageUntilTheThirdRoomIsLost()
     {
         // With this seed both cores left are breaking when the third break is due.
         Play.Load(2, 0);
@@ -108,7 +108,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_ALostRoomClosesSendsItsPlayersOutAndItsToolsBack()
+    public void ALostRoomClosesSendsItsPlayersOutAndItsToolsBack()
     {
         Play.Load(2);
         Core core = null;
@@ -132,7 +132,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_ToolsArePickedUpWithinReachAimedThrownAndReset()
+    public void ToolsArePickedUpWithinReachAimedThrownAndReset()
     {
         Play.Load(2);
         Assert.StartsWith("Hammer (-1.00, 0.30) sprite=HammerSprite", Play.Line("Hammer"));
@@ -163,7 +163,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_SquareWithTheMatchingToolAtABreakingCoreStartsItsMinigame()
+    public void SquareWithTheMatchingToolAtABreakingCoreStartsItsMinigame()
     {
         Play.Load(2);
         Module module = Play.Repair(ModuleType.Spanner);
@@ -173,7 +173,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_MinigameAIsWonByPressingTheShownButtonTheShownNumberOfTimes()
+    public void MinigameAIsWonByPressingTheShownButtonTheShownNumberOfTimes()
     {
         Play.Load(2);
         Module module = Play.Repair(ModuleType.Hammer);
@@ -189,7 +189,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_MinigameBIsWonByStoppingTheMarkerAtTheChosenArea()
+    public void MinigameBIsWonByStoppingTheMarkerAtTheChosenArea()
     {
         Play.Load(2);
         Module module = Play.Repair(ModuleType.Spanner);
@@ -206,7 +206,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_MinigameCIsWonByEnteringTheShownArrows()
+    public void MinigameCIsWonByEnteringTheShownArrows()
     {
         Play.Load(2);
         Module module = Play.Repair(ModuleType.ScrewDriver);
@@ -217,7 +217,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_AMinigameNotFinishedInTimeFailsAndFreesThePlayer()
+    public void AMinigameNotFinishedInTimeFailsAndFreesThePlayer()
     {
         Play.Load(2);
         Module module = Play.Repair(ModuleType.Spanner);
@@ -229,7 +229,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_PlayersWalkJumpAndClimbTheStairs()
+    public void PlayersWalkJumpAndClimbTheStairs()
     {
         Play.Load(2);
         Input.SetAxis("Horizontal1", -1);
@@ -269,7 +269,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_TheCameraFollowsZoomsAndShakesOnceAfterALostCore()
+    public void TheCameraFollowsZoomsAndShakesOnceAfterALostCore()
     {
         Play.Load(2);
         Transform cam = GameObject.Find("Camera").transform;
@@ -297,7 +297,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_AmbientClipsPlayAfterRandomTimesBetweenTheBounds()
+    public void AmbientClipsPlayAfterRandomTimesBetweenTheBounds()
     {
         Play.Load(2);
         var beats = new List<int> { 0 };
@@ -310,7 +310,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_APartOfTheExplosionHidesOnceInIdle2()
+    public void APartOfTheExplosionHidesOnceInIdle2()
     {
         Play.Load(2);
         Play.Until(() => Play.Gm.DestroyedCores == 1);
@@ -323,7 +323,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_NMovesPlayerOneThroughTheTestPositions()
+    public void NMovesPlayerOneThroughTheTestPositions()
     {
         Play.Load(2);
         GameObject[] positions = GameObject.FindGameObjectsWithTag("TestPosition");
@@ -335,7 +335,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_EachPlayersIndicatorShowsItsOwnSprite()
+    public void EachPlayersIndicatorShowsItsOwnSprite()
     {
         Play.Load(2);
         Assert.Contains("Indicator (-3.00, 2.50) sprite=P1Indicator", Engine.View());
